@@ -108,6 +108,8 @@ public class PitchDetectionTests : IDisposable
         PitchDetection.OnPitchFound -= OnPitchFound;
         PitchDetection.IgnoreInstrumentCaps = false;
         PitchDetection.SetCalibrationFrequency(440);
+        PitchDetection.MaxDetectionsAllowed = 20;
+        PitchDetection.CumulativeDetections = 5;
     }
 
     private void OnPitchFound(PitchValues written, PitchValues concert, int cents)
@@ -147,6 +149,16 @@ public class PitchDetectionTests : IDisposable
         PitchDetection.IgnoreInstrumentCaps = true;
         Listen(138.59, 1);
         Assert.Equal((PitchValues.Eb_3, PitchValues.Db_3), (_found.Last().Written, _found.Last().Concert));
+    }
+
+    [Fact]
+    public void WindowIsClampedToTheBufferWhenTheMaximumIsRaised()
+    {
+        PitchDetection.MaxDetectionsAllowed = 30;
+        PitchDetection.CumulativeDetections = 25;
+        Listen(466.16, 20);
+        Assert.Equal(20, PitchDetection.CumulativeDetections);
+        Assert.Equal(PitchValues.Bb_4, _found.Last().Concert);
     }
 
     [Theory]

@@ -45,11 +45,18 @@ public class AppManager : MonoBehaviour
         #endregion
 
 
-        Application.logMessageReceived += (string condition, string stackTrace, LogType type) =>
-        {
-            DebugText.text += string.Format("{0}\r\n", condition);
-        };
+        Application.logMessageReceived += OnLogMessageReceived;
         
+    }
+
+    void OnDisable()
+    {
+        Application.logMessageReceived -= OnLogMessageReceived;
+    }
+
+    void OnLogMessageReceived(string condition, string stackTrace, LogType type)
+    {
+        DebugText.text += string.Format("{0}\r\n", condition);
     }
 
 

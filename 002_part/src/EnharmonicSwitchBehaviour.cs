@@ -35,9 +35,9 @@ public class EnharmonicSwitchBehaviour : MonoBehaviour {
 
     private void UpdateUI()
     {
-        SharpRawImage.texture = Graphics.GetEnharmonicSymbol(EnharmonicTypes.Sharp, Enharmonic == EnharmonicTypes.Sharp);
-        FlatRawImage.texture = Graphics.GetEnharmonicSymbol(EnharmonicTypes.Flat, Enharmonic == EnharmonicTypes.Flat);
-        SwitchRawImage.texture = Graphics.GetVerticalSwitchTexture(Enharmonic == EnharmonicTypes.Flat);
+        SharpRawImage.texture = Bandmate.Core.Client.Graphics.GetEnharmonicSymbol(EnharmonicTypes.Sharp, Enharmonic == EnharmonicTypes.Sharp);
+        FlatRawImage.texture = Bandmate.Core.Client.Graphics.GetEnharmonicSymbol(EnharmonicTypes.Flat, Enharmonic == EnharmonicTypes.Flat);
+        SwitchRawImage.texture = Bandmate.Core.Client.Graphics.GetVerticalSwitchTexture(Enharmonic == EnharmonicTypes.Flat);
     }
 
     public void OnClick()

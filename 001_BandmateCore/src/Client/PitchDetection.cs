@@ -155,9 +155,9 @@ namespace Bandmate.Core.Client
         private static int FindMode()
         {
 
-            // Clamps the window so indexing never exceeds the buffer allocated with
-            // MaxDetectionsAllowed slots.
-            CumulativeDetections = CumulativeDetections >= MaxDetectionsAllowed ? MaxDetectionsAllowed : CumulativeDetections;
+            // Clamps the window to the buffer's length, which raising MaxDetectionsAllowed does not
+            // grow, so indexing never exceeds it.
+            CumulativeDetections = CumulativeDetections >= _detectionsMade.Length ? _detectionsMade.Length : CumulativeDetections;
 
             int modeElementVal = 0;
             int times = 0;
