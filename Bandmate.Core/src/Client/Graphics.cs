@@ -17,8 +17,8 @@ namespace Bandmate.Core.Client
         {
             // PitchValues names are expected to be note and octave joined by an underscore, as in
             // G_4: "g" is the note name and "4" the octave.
-            var tmp = transposedPitchValue.ToString().Split('_');
-            var noteName = tmp[0].ToLower();
+            var nameParts = transposedPitchValue.ToString().Split('_');
+            var noteName = nameParts[0].ToLower();
             var suffix = GetAccidentalFileNameSuffix(noteName, enharmonic);
             var fileName =
                 string.Format("{0}-{1}", noteName, suffix);
@@ -30,14 +30,14 @@ namespace Bandmate.Core.Client
 
         public static Texture2D GetNotationTexture(Enum.PitchValues transposedPitchValue, Enum.Clefs clef, Enum.EnharmonicTypes enharmonic)
         {
-            var tmp = transposedPitchValue.ToString().Split('_');
+            var nameParts = transposedPitchValue.ToString().Split('_');
             var prefix = GetClefFileNamePrefix(clef);
-            var noteName = tmp[0].ToLower();
-            var suffix1 = GetAccidentalFileNameSuffix(noteName, enharmonic);
+            var noteName = nameParts[0].ToLower();
+            var suffix = GetAccidentalFileNameSuffix(noteName, enharmonic);
             // Throws IndexOutOfRangeException if a pitch name contains no underscore.
-            var suffix2 = tmp[1];
+            var octave = nameParts[1];
             var fileName =
-                string.Format("{0}-{1}-{2}-{3}", prefix, noteName, suffix1, suffix2);
+                string.Format("{0}-{1}-{2}-{3}", prefix, noteName, suffix, octave);
 
             var retVal = _rm.GetNotationTexture(fileName);
 

@@ -114,9 +114,9 @@ namespace Bandmate.Core.Client
             _detectionsMade[_detectionPointer++] = note;
             _detectionPointer %= CumulativeDetections;
 
-            string lastMidiNote = PitchDetector.midiNoteToString(mode);
+            string modeNoteName = PitchDetector.midiNoteToString(mode);
 
-            if (string.IsNullOrEmpty(lastMidiNote))
+            if (string.IsNullOrEmpty(modeNoteName))
                 return;
 
             // A raw note of 0 suppresses the event even when the mode of earlier detections is
@@ -126,7 +126,7 @@ namespace Bandmate.Core.Client
 
             // The detector's note string must match a PitchValues name exactly, or Enum.Parse
             // throws.
-            PitchValues detectedConcertPitchValue = (PitchValues)System.Enum.Parse(typeof(PitchValues), lastMidiNote);
+            PitchValues detectedConcertPitchValue = (PitchValues)System.Enum.Parse(typeof(PitchValues), modeNoteName);
 
             // Adds the instrument's transposition in semitones; for example a value of 2 turns a
             // detected C_4 into D_4.

@@ -216,8 +216,8 @@ namespace Bandmate.Core.PlayerPrefs
             {
                 try
                 {
-                    var pitchGeneratorMS = PlayerPrefsManager.GetString(PITCH_GENERATOR_MODE_KEY, PitchGeneratorModes.Transposing.ToString());
-                    return (PitchGeneratorModes)System.Enum.Parse(typeof(PitchGeneratorModes), pitchGeneratorMS);
+                    var pitchGeneratorModeStr = PlayerPrefsManager.GetString(PITCH_GENERATOR_MODE_KEY, PitchGeneratorModes.Transposing.ToString());
+                    return (PitchGeneratorModes)System.Enum.Parse(typeof(PitchGeneratorModes), pitchGeneratorModeStr);
                 }
                 catch
                 {
@@ -274,8 +274,8 @@ namespace Bandmate.Core.PlayerPrefs
             {
                 try
                 {
-                    var pitchGeneratorClef = PlayerPrefsManager.GetString(PITCH_GENERATOR_CLEF_KEY, Clefs.Treble.ToString());
-                    return (Clefs)System.Enum.Parse(typeof(Clefs), pitchGeneratorClef);
+                    var pitchGeneratorClefStr = PlayerPrefsManager.GetString(PITCH_GENERATOR_CLEF_KEY, Clefs.Treble.ToString());
+                    return (Clefs)System.Enum.Parse(typeof(Clefs), pitchGeneratorClefStr);
                 }
                 catch
                 {
