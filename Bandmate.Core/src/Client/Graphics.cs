@@ -89,10 +89,8 @@ namespace Bandmate.Core.Client
 
         public static Texture2D GetSmileyTexture(int index)
         {
-            var normalizedIndex = index;
-
             var fileName =
-                normalizedIndex.ToString();
+                index.ToString();
 
             var retVal = _rm.GetSimleyTexture(fileName);
 

@@ -130,10 +130,10 @@ namespace Bandmate.Core.Client
 
             // Adds the instrument's transposition in semitones; for example a value of 2 turns a
             // detected C_4 into D_4.
-            PitchValues foundPitchValue = (PitchValues)((int)detectedConcertPitchValue + (int)selectedInstrument.TranspositionIntervalFromConcert);
+            PitchValues foundPitchValue = (PitchValues)((int)detectedConcertPitchValue + selectedInstrument.TranspositionIntervalFromConcert);
 
-            if ((int)foundPitchValue > (int)selectedInstrument.HighestPitchValue ||
-                (int)foundPitchValue < (int)selectedInstrument.LowestPitchValue)
+            if (foundPitchValue > selectedInstrument.HighestPitchValue ||
+                foundPitchValue < selectedInstrument.LowestPitchValue)
             {
                 // Out of range notes are dropped unless IgnoreInstrumentCaps is set.
                 if (!IgnoreInstrumentCaps)

@@ -31,7 +31,7 @@ namespace Bandmate.Core.Client
 
             // Example: with 440 and C_5, three semitones up gives 440 * 1.0594631^3, about 523.25
             // Hz.
-            return calibrationFrequency * (float)Math.Pow(STEP_MULTIPLIER, (float)semitoneShift);
+            return calibrationFrequency * (float)Math.Pow(STEP_MULTIPLIER, semitoneShift);
         }
 
         /// <summary>
